@@ -42,7 +42,7 @@ namespace OrbCart
 
             // Patches go in before the cart is built, so the box checker on any cart spawned later
             // is already restricted.
-            new Harmony("OrbCart").PatchAll(typeof(Plugin).Assembly);
+            new Harmony(Guid).PatchAll(typeof(Plugin).Assembly);
 
             var item = OrbCartBuilder.Build();
             if (item == null)
